@@ -76,12 +76,6 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
             {
                 ExceptionHelp.GenerateException(this, "TpsControlPanelProgKeys", Ex);
             }
-            finally
-            {
-                // This block runs whether construction succeeds or fails.
-                if (tpsProgKeys != null)
-                    tpsProgKeys.Dispose();
-            }
         }
 
         /// <summary>
@@ -180,8 +174,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
                 _imageList = new ImageList();
                 _imageList.ImageSize = new Size(32, 26);
 
-                // The tab control is made square, using the panel width for both sides.
-                _tabCtrl.Size = new Size(MainPanel.Width, MainPanel.Width);
+                _tabCtrl.Size = new Size(MainPanel.Width, MainPanel.Height);
                 _tabCtrl.ImageList = _imageList;
 
 

@@ -632,10 +632,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
                         // add string of choices
                         this.keyPressedComboBox.Items.Clear();
                         this.keyPressedComboBox.Items.Add(this._movePPToMainStr);
-                        // After the list is cleared it holds only the move-to-main entry, so
-                        // ProgKeyPressed must be 0 for a system key; any other value is out of
-                        // range.
-                        this.keyPressedComboBox.SelectedIndex = this.ProgKeyPressed;
+                        this.keyPressedComboBox.SelectedIndex = 0;
                         break;
                     default: //hide all
                         foreach (System.Windows.Forms.Control cnt in this.Controls)
