@@ -14,10 +14,7 @@ namespace DRAVEVIO.Robotics.Taf.Base
     {
         public TacAttribute(TacContainerType containerType)
         {
-            ContainerType = containerType;
         }
-
-        public TacContainerType ContainerType { get; }
     }
 
     // Title and Comment are text keys of the panel's resources; DllName and ClassName name the
