@@ -410,8 +410,6 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
                 this.keyPressedComboBox.Items.Add(this._setToZeroStr);
                 this.keyPressedComboBox.Items.Add(this._pressReleaseStr);
                 this.keyPressedComboBox.Items.Add(this._pulseStr);
-                this.keyPressedComboBox.Items.Add(this._pressReleaseStr);
-                this.keyPressedComboBox.Items.Add(this._pulseStr);
                 
                 // select first string
                 this.keyPressedComboBox.SelectedIndex = 0;
