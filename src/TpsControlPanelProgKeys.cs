@@ -186,7 +186,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
                 // the page is fully filled and added.
                 _tabKey1.IgnoreEventsDuringInitialization = true;
                 _tabKey1.ProgKeyName = (int) tpsProgKeys.keyID[0].KeyName;
-                _tabKey1.ProgKeyTarget = (string)tpsProgKeys.keyID[0].KeyTarget;
+                _tabKey1.ProgKeyTarget = tpsProgKeys.keyID[0].KeyTarget;
                 _tabKey1.ProgKeyPressed = (int) tpsProgKeys.keyID[0].KeyPressed;
                 // The combo box index is the enum's numeric value, so the order of the combo items
                 // must match the enum order. A stored value outside the item range makes
@@ -214,7 +214,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
                 _tabKey2.IgnoreEventsDuringInitialization = true;
                 
                 _tabKey2.ProgKeyName = (int)tpsProgKeys.keyID[1].KeyName;
-                _tabKey2.ProgKeyTarget = (string)tpsProgKeys.keyID[1].KeyTarget;
+                _tabKey2.ProgKeyTarget = tpsProgKeys.keyID[1].KeyTarget;
                 _tabKey2.ProgKeyPressed = (int) tpsProgKeys.keyID[1].KeyPressed;
 
                 _tabKey2.allowInAutoComboBox.SelectedIndex = (int) tpsProgKeys.keyID[1].KeyAllowInAuto;
@@ -237,7 +237,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
                 _tabKey3.IgnoreEventsDuringInitialization = true;
                 
                 _tabKey3.ProgKeyName = (int)tpsProgKeys.keyID[2].KeyName;
-                _tabKey3.ProgKeyTarget = (String)tpsProgKeys.keyID[2].KeyTarget;
+                _tabKey3.ProgKeyTarget = tpsProgKeys.keyID[2].KeyTarget;
                 _tabKey3.ProgKeyPressed = (int) tpsProgKeys.keyID[2].KeyPressed;
 
                 _tabKey3.allowInAutoComboBox.SelectedIndex = (int) tpsProgKeys.keyID[2].KeyAllowInAuto;
@@ -258,7 +258,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
                 _tabKey4.IgnoreEventsDuringInitialization = true;
                 
                 _tabKey4.ProgKeyName = (int)tpsProgKeys.keyID[3].KeyName;
-                _tabKey4.ProgKeyTarget = (String)tpsProgKeys.keyID[3].KeyTarget;
+                _tabKey4.ProgKeyTarget = tpsProgKeys.keyID[3].KeyTarget;
                 _tabKey4.ProgKeyPressed = (int) tpsProgKeys.keyID[3].KeyPressed;
 
                 _tabKey4.allowInAutoComboBox.SelectedIndex = (int) tpsProgKeys.keyID[3].KeyAllowInAuto;
@@ -346,25 +346,25 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
                 // The type is read from typeComboBox, while loading sets it through UpdateType.
                 // The two must agree on the same index-to-enum order.
                 tpsProgKeys.keyID[0].KeyType = (TpsProgrammableKeys.ProgKeyTypeEnum) _tabKey1.typeComboBox.SelectedIndex;
-                tpsProgKeys.keyID[0].KeyTarget = (String)_tabKey1.ProgKeyTarget;
+                tpsProgKeys.keyID[0].KeyTarget = _tabKey1.ProgKeyTarget;
                 tpsProgKeys.keyID[0].KeyAllowInAuto = (TpsProgrammableKeys.AllowInAutoEnum)_tabKey1.allowInAutoComboBox.SelectedIndex;
 
                 tpsProgKeys.keyID[1].KeyName = (TpsProgrammableKeys.ProgKeyNameEnum)_tabKey2.ProgKeyName;
                 tpsProgKeys.keyID[1].KeyPressed = (TpsProgrammableKeys.KeyPressedEnum)_tabKey2.keyPressedComboBox.SelectedIndex;
                 tpsProgKeys.keyID[1].KeyType = (TpsProgrammableKeys.ProgKeyTypeEnum)_tabKey2.typeComboBox.SelectedIndex;
-                tpsProgKeys.keyID[1].KeyTarget = (String)_tabKey2.ProgKeyTarget;
+                tpsProgKeys.keyID[1].KeyTarget = _tabKey2.ProgKeyTarget;
                 tpsProgKeys.keyID[1].KeyAllowInAuto = (TpsProgrammableKeys.AllowInAutoEnum)_tabKey2.allowInAutoComboBox.SelectedIndex;
 
                 tpsProgKeys.keyID[2].KeyName = (TpsProgrammableKeys.ProgKeyNameEnum)_tabKey3.ProgKeyName;
                 tpsProgKeys.keyID[2].KeyPressed = (TpsProgrammableKeys.KeyPressedEnum)_tabKey3.keyPressedComboBox.SelectedIndex;
                 tpsProgKeys.keyID[2].KeyType = (TpsProgrammableKeys.ProgKeyTypeEnum)_tabKey3.typeComboBox.SelectedIndex;
-                tpsProgKeys.keyID[2].KeyTarget = (String)_tabKey3.ProgKeyTarget;
+                tpsProgKeys.keyID[2].KeyTarget = _tabKey3.ProgKeyTarget;
                 tpsProgKeys.keyID[2].KeyAllowInAuto = (TpsProgrammableKeys.AllowInAutoEnum)_tabKey3.allowInAutoComboBox.SelectedIndex;
 
                 tpsProgKeys.keyID[3].KeyName = (TpsProgrammableKeys.ProgKeyNameEnum)_tabKey4.ProgKeyName;
                 tpsProgKeys.keyID[3].KeyPressed = (TpsProgrammableKeys.KeyPressedEnum)_tabKey4.keyPressedComboBox.SelectedIndex;
                 tpsProgKeys.keyID[3].KeyType = (TpsProgrammableKeys.ProgKeyTypeEnum)_tabKey4.typeComboBox.SelectedIndex;
-                tpsProgKeys.keyID[3].KeyTarget = (String)_tabKey4.ProgKeyTarget;
+                tpsProgKeys.keyID[3].KeyTarget = _tabKey4.ProgKeyTarget;
                 tpsProgKeys.keyID[3].KeyAllowInAuto = (TpsProgrammableKeys.AllowInAutoEnum)_tabKey4.allowInAutoComboBox.SelectedIndex;
 
                 // The file is written once, only after all four keys have been copied from the

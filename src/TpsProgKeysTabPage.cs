@@ -733,7 +733,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
                 ListViewItem lvi = this.choicesListview.SelectedItem;
                 if (lvi != null)
                 {
-                    this.ProgKeyTarget = ((ListViewItem)lvi).Text;
+                    this.ProgKeyTarget = lvi.Text;
                     // The target is stored even during initialization; only the warning dialog is
                     // suppressed so that loading saved settings opens no message boxes.
                     if (!this._ignoreEventsDuringInitialization)
