@@ -688,15 +688,11 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
                 this.choicesListview.SuspendLayout();
                 this.choicesListview.Items.Clear();
                 // add signals
-                int i = 0;
                 // Any filter other than AllInputs or AllOutputs leaves ios null, and the loop then
                 // throws; only those two filters are passed by this class.
                 foreach (IODataInfo info in ios)
                 {
-                    DRAVEVIO.Robotics.Tps.Windows.Forms.ListViewItem item;
-                    item = new DRAVEVIO.Robotics.Tps.Windows.Forms.ListViewItem(info.Name);
-                    this.choicesListview.Items.Add(item);
-                    i++;                                        
+                    this.choicesListview.Items.Add(new DRAVEVIO.Robotics.Tps.Windows.Forms.ListViewItem(info.Name));
                 }
                 this.choicesListview.Sorting = SortOrder.None;
                 this.choicesListview.Sort();
